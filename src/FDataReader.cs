@@ -1,9 +1,5 @@
 using UnityEngine;
 
-
-public delegate void DataArrivedCallback(string facebookID);
-public delegate void ProfilePictureArrivedCallback(string facebookID, Texture profilePic);
-
 /// <summary>
 /// Base for one-shot reads: starts when its timer runs out, retries 5 seconds after a failure,
 /// stops once finished.

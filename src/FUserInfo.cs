@@ -12,6 +12,8 @@ public class FUserInfo
         ProfilePicture = new FProfilePic(FacebookID);
         ProfileRequest = new FRequest(FacebookID);
         ProfileScoreData = new FScoreData(FacebookID);
+        PlayedFriends = new FPlayedFriendsData(FacebookID);
+        NonPlayedFriends = new FNonPlayedFriendsData(FacebookID);
     }
     
     public string FacebookID
@@ -25,6 +27,9 @@ public class FUserInfo
     public FProfilePic ProfilePicture;
 
     public FRequest ProfileRequest;
+
+    public FPlayedFriendsData PlayedFriends;
+    public FNonPlayedFriendsData NonPlayedFriends;
     
     /// <summary>
     /// The picture needs no ticking because it fetches on demand; the score reader is ticked here
@@ -36,6 +41,8 @@ public class FUserInfo
         ProfileData.Update(elapsedTime);
         ProfileRequest.Update(elapsedTime);
         ProfileScoreData.Update(elapsedTime);
+        PlayedFriends.Update(elapsedTime);
+        NonPlayedFriends.Update(elapsedTime);
     }
 	
 	/// <summary>
@@ -44,6 +51,8 @@ public class FUserInfo
 	public void Invalidate()
 	{
         ProfileData.DataCallback = null;
+        PlayedFriends.DataCallback = null;
+        NonPlayedFriends.DataCallback = null;
         ProfilePicture.Clear();
 	}
 }

@@ -133,6 +133,9 @@ public class InterstitialManager : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
+		// OnEnable ran before the first Init, while isEnabled was still false.
+		if( !isEnabled )
+			SubscribeEvents();
 		isEnabled = true;
 		debugMode = GameManager.Instance.debugMode;
 
@@ -469,7 +472,7 @@ public class InterstitialManager : MonoBehaviour
 	private void OnChartboostInterstitial_Closed( string id )
 	{
 		if( Instance.debugMode )
-			Debug.Log("[InterstitialManager]: OnCachedMoreApps, id " + id);
+			Debug.Log("[InterstitialManager]: OnChartboostInterstitial_Closed, id " + id);
 	
 		GameManager.Instance.Pause(false);
 	}

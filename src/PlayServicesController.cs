@@ -194,7 +194,7 @@ public class PlayServicesController {
 			if( debugMode )
 			{
 				Debug.Log("[PlayServicesController]: OnLeaderBoardsLoaded success " + result.message);
-				AndroidNative.showMessage("OnLeaderBoardsLoaded error: ", result.message);
+				AndroidNative.showMessage("OnLeaderBoardsLoaded", result.message);
 			}
 		} 
 		else 
