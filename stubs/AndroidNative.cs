@@ -166,8 +166,9 @@ public class GooglePlayManager : EventDispatcher
 
     public void revealAchievement(string id)
     {
-        if (Achievement(id).state == GPAchievementState.HIDDEN)
-            Achievement(id).state = GPAchievementState.REVEALED;
+        GPAchievement achievement = Achievement(id);
+        if (achievement.state == GPAchievementState.HIDDEN)
+            achievement.state = GPAchievementState.REVEALED;
     }
 
     public void submitScore(string leaderboardID, int score)
