@@ -406,10 +406,9 @@ public class InterstitialManager : MonoBehaviour
 		adMobSettings.isInterstitialLoaded = false;
 		FlurryManager.LogEvent( "INTERSTITIAL_LOAD_FAILED" );
 		
-		// A failed AdMob load shows a Chartboost ad at once, outside the interval check and
-		// without resetting the timer.
+		// A failed AdMob load has Chartboost cache an ad, which the next show falls back to.
 		if( IsChartBoostAvailable )
-			ShowChartboostInterstitial( eInterstitialIDs.Interstitial_main );
+			Chartboost.CBBinding.cacheInterstitial( null );
 	}
 	
 	

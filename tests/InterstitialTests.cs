@@ -34,7 +34,12 @@ public class InterstitialTests : SceneTest
             PluginManager.Instance.androidProfile.facebook = false;
         });
         Assert.Contains("Flurry Event logged: INTERSTITIAL_LOAD_FAILED", Log);
-        Assert.Contains("[Chartboost] interstitial shown", Log);
+        Assert.Equal(0, Count("[Chartboost] interstitial shown"));
+        Assert.Equal(1, Time.timeScale);
+
+        Scene.Run(150);
+        InterstitialManager.TryShowInterstitial(Main, "menu");
+        Assert.Equal(1, Count("[Chartboost] interstitial shown"));
         Assert.Equal(0, Time.timeScale);
 
         Chartboost.CBBinding.close();
