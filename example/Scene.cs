@@ -44,6 +44,8 @@ public static class Scene
             ads.adMobSettings.testDevices = new string[0];
             ads.chartboostSettings.appID_Android = "YOUR_CHARTBOOST_APP_ID";
             ads.chartboostSettings.appSignature_Android = "YOUR_CHARTBOOST_APP_SIGNATURE";
+            ads.chartboostSettings.appID_iOS = "YOUR_CHARTBOOST_IOS_APP_ID";
+            ads.chartboostSettings.appSignature_iOS = "YOUR_CHARTBOOST_IOS_APP_SIGNATURE";
         });
         Add<SocialGameController>("SocialGameController");
         Add<NativeDialogManager>("NativeDialogManager");

@@ -192,8 +192,11 @@ public class InterstitialManager : MonoBehaviour
 		
 	private void InitChartBoost()
 	{
-		// The Android app ID and signature are passed on every platform, iOS included.
-		Chartboost.CBBinding.init( chartboostSettings.appID_Android, chartboostSettings.appSignature_Android );
+		// Each platform passes its own app ID and signature.
+		if( Application.platform == RuntimePlatform.IPhonePlayer )
+			Chartboost.CBBinding.init( chartboostSettings.appID_iOS, chartboostSettings.appSignature_iOS );
+		else
+			Chartboost.CBBinding.init( chartboostSettings.appID_Android, chartboostSettings.appSignature_Android );
 		
 		// Pre-caches so an ad is ready when first requested; null requests the default location.
 		Chartboost.CBBinding.cacheInterstitial( null );

@@ -50,6 +50,7 @@ public class InterstitialTests : SceneTest
     public void IOSShowsAnAdOnceChartboostHasCachedOne()
     {
         Start(GameManager.DeploymentPlatform.AppleAppStore);
+        Assert.Contains("[Chartboost] init YOUR_CHARTBOOST_IOS_APP_ID", Log);
         Scene.Run(150);
         InterstitialManager.TryShowInterstitial(Main, "menu");
         Assert.Contains("[Chartboost] interstitial shown", Log);
