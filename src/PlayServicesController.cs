@@ -55,8 +55,11 @@ public class PlayServicesController {
 		if( debugMode )
 			Debug.Log("[PlayServicesController]: Connecting");
 
+		// An already connected session sends no connect event, so the callback runs at once.
 		if( GooglePlayConnection.state != GPConnectionState.STATE_CONNECTED )
 			GooglePlayConnection.instance.connect();
+		else if( playerConnected_Callback != null )
+			playerConnected_Callback.Invoke();
 	}
 
 	public void Disconnect()

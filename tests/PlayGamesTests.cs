@@ -23,6 +23,10 @@ public class PlayGamesTests : SceneTest
         PlayServices.Connect(gPlus.Refresh);
         Assert.True(gPlus.signedIn);
         Assert.Equal(2, Count("OnLeaderBoardsLoaded success"));
+
+        gPlus.signedIn = false;
+        PlayServices.Connect(gPlus.Refresh);
+        Assert.True(gPlus.signedIn);
     }
 
     [Fact]
