@@ -10,8 +10,8 @@ public class FProfilePic
 {
     public Texture ProfilePic;
     /// <summary>
-    /// -1 means no fetch started; any value of 0 or more marks a fetch as started, so later calls
-    /// only queue callbacks.
+    /// -1 means no fetch started and 0 that the last one gave up, so either starts a new fetch; a
+    /// value above 0 marks a fetch as running, so later calls only queue callbacks.
     /// </summary>
     private int ProfilePicTryCounter = -1;
     private HashSet<ProfilePictureArrivedCallback> ProfilePictureArrivedCallbacks = new HashSet<ProfilePictureArrivedCallback>();
@@ -42,7 +42,7 @@ public class FProfilePic
         if (pictureArrivedCB != null)
             ProfilePictureArrivedCallbacks.Add(pictureArrivedCB);
         
-        if (ProfilePicTryCounter < 0)
+        if (ProfilePicTryCounter <= 0)
         {
             ProfilePicTryCounter = 3;
             FB.API(SocialManager.GetPictureURL(FacebookID, 128, 128), Facebook.HttpMethod.GET, FB_ProfilePicCallback);
