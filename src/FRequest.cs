@@ -68,13 +68,13 @@ public class FRequest
         string[] params0 = new string[1];
         params0[0] = nonplayedTargetUserFacebookID;
         FB.AppRequest(
-            "Come play this great game!",
+            Social.INVITE_TEXT,
             params0,
             string.Empty, /*filters*/
             null,
             null,
             toIDs,
-            "Escape Wizard", /* title */
+            Social.APP_TITLE, /* title */
             FB_InviteRequestCallback
         );
     }
@@ -86,13 +86,13 @@ public class FRequest
     {
         string toIDs = FacebookID;
         FB.AppRequest(
-            "Come play this great game!",
+            Social.INVITE_TEXT,
             null,
             string.Empty, /*filters*/
             null,
             null,
             toIDs,
-            "Escape Wizard", /* title */
+            Social.APP_TITLE, /* title */
             FB_InviteRequestCallback
         );
     }

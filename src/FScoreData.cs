@@ -21,7 +21,7 @@ public class FScoreData : FDataReader
         PlayerScore = newScore;
         
         //Publish score to facebook
-        string query = "/v2.0/me/scores";
+        string query = Social.API_VER + "me/scores";
         Dictionary<string,string> formData = new Dictionary<string, string>(){ {"score", PlayerScore.ToString()}, };
         FB.API(query, Facebook.HttpMethod.POST, FB_MeWriteScoreCallback, formData);   
     }
@@ -70,8 +70,8 @@ public class FScoreData : FDataReader
                 {
                     Dictionary<string, object> app = application as Dictionary<string, object>;
                     object appID = app["id"];
-                    // Only entries whose application id matches this string count.
-                    if (appID.ToString() == "YOUR_FACEBOOK_APP_ID")
+                    // Only entries whose application id is this app's ID count.
+                    if (appID.ToString() == Social.APP_ID)
                     {
                         object score;
                         if (scoreEntry.TryGetValue("score", out score) && score != null)

@@ -21,7 +21,7 @@ public class FUserProfileData : FDataReader
         base.ReadData();
         
         // Queries "me", so it always reads the signed-in user, whatever FacebookID holds.
-        FB.API("/v2.0//me?fields=id,first_name,gender", Facebook.HttpMethod.GET, FB_OwnProfileCallback);
+        FB.API(Social.API_VER + "/me?fields=id,first_name,gender", Facebook.HttpMethod.GET, FB_OwnProfileCallback);
     }
     
     private void FB_OwnProfileCallback(FBResult result)
