@@ -65,11 +65,9 @@ public class FRequest
     public void SendInvite(string nonplayedTargetUserFacebookID)
     {
         string toIDs = FacebookID;
-        string[] params0 = new string[1];
-        params0[0] = nonplayedTargetUserFacebookID;
         FB.AppRequest(
             Social.INVITE_TEXT,
-            params0,
+            new string[] { nonplayedTargetUserFacebookID },
             string.Empty, /*filters*/
             null,
             null,
@@ -106,14 +104,13 @@ public class FRequest
                 return;
             }
             
-            // TryGetValue overwrites this value, so the initial 0 is never read.
-            object pToId = 0;
+            object value;
             // "cancelled" is checked first, so a reply holding both keys is logged as cancelled.
-            if (rj.TryGetValue("cancelled", out pToId))
+            if (rj.TryGetValue("cancelled", out value))
             {
                 Social.LogError("Invite Request cancelled" + FacebookID + result.Error );
             }
-            else if (rj.TryGetValue("request", out pToId))
+            else if (rj.TryGetValue("request", out value))
             {
                 Social.Log("Invite Request sent:" + FacebookID );
             }
