@@ -43,7 +43,6 @@ public class FPlayedFriendsData : FDataReader
                 newPlayedFriend.Name = friend["name"] as string;
                 newPlayedFriend.First_Name = friend["first_name"] as string;
                 newPlayedFriend.Last_Name = friend["last_name"] as string;
-                newPlayedFriend.Name = friend["name"] as string;
                 newPlayedFriend.FacebookID = friend["uid"] as string;
                 // Entries are appended, so a second successful read would add duplicates.
                 PlayedFriendsData.Add(newPlayedFriend);
